@@ -1,0 +1,21 @@
+using MinoLor.Fss.Dto.InternalModels;
+
+namespace MinoLor.Fss.Dto.Models {
+    public class FormedXmlSign<SignAttrBaseType>
+    where SignAttrBaseType : BaseSignAttributes {
+        public FormedXmlSign() {
+            XmlString = string.Empty;
+        }
+
+        public string XmlString {
+            get;
+            set;
+        }
+
+
+        public SignAttrBaseType Attributes {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace MinoLor.Fss.Dto.Models {
+    public class SimpleNotWorkDocBM {
+        public string NotWorkDocBreakCode { get; set; }
+        public System.DateTime DateBreakMode { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using MinoLor.Fss.Core.Tools;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Web.Http;
+using System.Web.Http.Cors;
+
+namespace MinoLor.Fss.Web.Api.Controllers
+{
+    [EnableCors(origins: "*", headers: "*", methods: "*")]
+    public class SysInfoController : ApiController
+    {
+        [HttpGet]
+        [Route("GetSysInfo")]
+        public HttpResponseMessage GetSysInfo()
+        {
+            string result = SysInfo.GetSysInfo();
+            HttpResponseMessage toResponse = new HttpResponseMessage();
+            toResponse.Content = new StringContent(result, Encoding.Default);
+            toResponse.Content.Headers.ContentType = new MediaTypeHeaderValue("text/html");
+            return toResponse;
+        }
+    }
+}

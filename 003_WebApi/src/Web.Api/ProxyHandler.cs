@@ -1,0 +1,58 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace MinoLor.Fss.Web.Api
+{
+    public class ProxyHandler : DelegatingHandler
+    {
+        static HttpClient client = new HttpClient();
+
+        protected async override Task<HttpResponseMessage>
+            SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            try
+            {
+                var url = BuildTargetUri(request);
+                request.RequestUri = url;
+                request.Headers.Host = url.Host;
+
+                if (request.Method == HttpMethod.Get)
+                {
+                    request.Content = null;
+                }
+
+
+                ServicePointManager.Expect100Continue = true;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+
+                var httpResponseMessage = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead);
+                if (httpResponseMessage.Headers.Contains("Access-Control-Allow-Origin"))
+                {
+                    httpResponseMessage.Headers.Remove("Access-Control-Allow-Origin");
+                }
+                return httpResponseMessage;
+            }
+            catch (Exception ex)
+            {
+                return new HttpResponseMessage(HttpStatusCode.BadRequest)
+                {
+                    Content = new StringContent(
+                        ex.Message
+                        + (ex.InnerException != null ? ex.InnerException.Message : string.Empty)
+                        + JsonConvert.SerializeObject(ex))
+                };
+            }
+        }
+
+        Uri BuildTargetUri(HttpRequestMessage request)
+        {
+            return new Uri(request.Headers.GetValues("TargetHost").FirstOrDefault() + request.RequestUri.PathAndQuery.Replace("/proxy", string.Empty));
+        }
+    }
+}
