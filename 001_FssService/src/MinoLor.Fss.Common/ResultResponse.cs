@@ -1,6 +1,5 @@
 using AutoMapper;
 using MinoLor.Fss.Dto.BaseResult;
-using MinoLor.Fss.Dto.Extensions;
 using MinoLor.Fss.Dto.Models.Fss2;
 using System;
 using System.IO;
@@ -145,15 +144,15 @@ namespace MinoLor.Fss.Core
 
                     ln.MseInvalidLoss = responseRow.mseInvalidLoss;
 
-                    return OperationResult<Ln>.Success(entity: ln, requestId: lnDataOut.requestId);
+                    return OperationResult<Ln>.Success(ln, lnDataOut.requestId);
                 }
                 else if (lnDataOut.info?.infoRowset[0]?.errors?.Length > 0)
                 {
-                    return OperationResult<Ln>.Error(inErrors: GetErrorsData(lnDataOut.info.infoRowset[0].errors), requestId: lnDataOut.requestId);
+                    return OperationResult<Ln>.Error(GetErrorsData(lnDataOut.info.infoRowset[0].errors), null, lnDataOut.requestId);
                 }
                 else
                 {
-                    return OperationResult<Ln>.Error(message: lnDataOut.mess, requestId: lnDataOut.requestId);
+                    return OperationResult<Ln>.Error(lnDataOut.mess, null, lnDataOut.requestId);
                 }
             }
             catch (Exception e)
@@ -388,7 +387,7 @@ namespace MinoLor.Fss.Core
                         Phone = ""
                     };
 
-                    doi.LnXml = SignFss2.CreateStartXml(signSettings: signSettings);
+                    doi.LnXml = SignFss2.CreateStartXml(settings: signSettings);
                 }
 
                 System.Xml.XmlDocument xmlDocumentFtm = new System.Xml.XmlDocument
