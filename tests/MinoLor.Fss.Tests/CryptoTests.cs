@@ -19,6 +19,7 @@ namespace MinoLor.Fss.Tests
     public class CryptoTests
     {
         private const string Soap = "<soapenv:Envelope xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" " +
+            "xmlns:wsse=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd\" " +
             "xmlns:wsu=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd\">" +
             "<soapenv:Header></soapenv:Header><soapenv:Body wsu:Id=\"body-1\"><request xmlns=\"urn:test\"><ogrn>1027700000017</ogrn>" +
             "<item>один</item><item>два</item></request></soapenv:Body></soapenv:Envelope>";

@@ -153,6 +153,7 @@ namespace MinoLor.Fss.Web.Api.Controllers
 
         [HttpPost]
         [Route("VerifyJws")]
+        [ActionName("VerifyJws")]
         public OperationResult<bool> VerifyJwsAscii([FromBody] string jwsString)
         {
             Jws jws = new Jws(jwsString);
