@@ -13,7 +13,7 @@ stop() {
 stop
 [ "$1" = stop ] && exit 0
 
-dotnet build Backend.sln -v q -nologo
+dotnet build Backend.slnx -v q -nologo
 bash stubs/certs/install.sh
 mkdir -p $run
 mono stubs/FssService/bin/FssService.exe > $run/fss.log 2>&1 &
