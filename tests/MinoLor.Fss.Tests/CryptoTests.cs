@@ -62,11 +62,14 @@ namespace MinoLor.Fss.Tests
                 Message = Convert.ToBase64String(Encoding.ASCII.GetBytes(parts[0] + "." + parts[1])),
                 Signature = Convert.ToBase64String(Decode(parts[2])),
                 Certificate = (string)header["x5c"],
+                IgnoreCertificate = true,
                 Signer = new { Ogrn = Api.Ogrn }
             };
             Assert.True((bool)Api.Data(Api.Post("api/Crypto/VerifySignature", raw)));
             Assert.Contains("ОГРН", Api.Errors(Api.Post("api/Crypto/VerifySignature",
-                new { raw.Message, raw.Signature, raw.Certificate, Signer = new { Ogrn = "1027700000099" } })));
+                new { raw.Message, raw.Signature, raw.Certificate, raw.IgnoreCertificate, Signer = new { Ogrn = "1027700000099" } })));
+            // без флага IgnoreCertificate проверяется доверие к сертификату: тестовый самоподписанный не доверенный
+            Api.Errors(Api.Post("api/Crypto/VerifySignature", new { raw.Message, raw.Signature, raw.Certificate }));
             Assert.Contains("не заполнено", Api.Errors(Api.Post("api/Crypto/Jws", "")));
         }
 
@@ -84,6 +87,8 @@ namespace MinoLor.Fss.Tests
             Assert.Contains("gostr34102012-gostr34112012-256", signed);
             Assert.True((bool)Api.Data(Api.Post("api/Crypto/CheckSignature", signed)));
             Assert.True((bool)Api.Data(Api.Post("api/NotWork/CheckSignature", signed)));
+            var withPass = new { XmlString = Soap, Attributes = new { CertNum = Api.Lpu, CertPass = "12345678", sign.Attributes.Actor, sign.Attributes.Reference } };
+            Assert.True((bool)Api.Data(Api.Post("api/Crypto/CheckSignature", (string)Api.Data(Api.Post("api/Crypto/SignFormedXml", withPass)))));
 
             Assert.Contains("Некорректная подпись", Api.Errors(Api.Post("api/Crypto/CheckSignature", signed.Replace("два", "три"))));
             Api.Errors(Api.Post("api/Crypto/CheckSignature", Soap));

@@ -80,6 +80,10 @@ namespace MinoLor.Fss.Tests
             Assert.True(HasActor(xml, "3_vk"));
             Assert.True((bool)Api.Data(Api.Post("api/NotWork/CheckSignature", xml)));
 
+            string again = (string)Api.Data(Api.Post("api/NotWork/SignPeriod", Api.Period(Code, xml, 1, chairman: true)));
+            Assert.True(HasActor(again, "3_doc") && HasActor(again, "3_vk"));
+            Assert.NotNull(Block(again, "ELN_" + Code + "_3_doc"));
+
             var info = Api.Data(Api.Post("api/Crypto/GetCetificateInfo", new { StrData = xml, BlockName = "3_vk" }));
             Assert.Contains("Петров", (string)info["Name"]);
             info = Api.Data(Api.Post("api/NotWork/GetCetificateInfo", new { StrData = xml, BlockName = "3" }));

@@ -9,6 +9,9 @@ namespace MinoLor.Fss.Tests
 {
     public class ServiceTests
     {
+        // источник из настройки corsOrigins (Web.config)
+        private const string Origin = "http://localhost";
+
         [Fact]
         public void ServiceCheckAnswersWork()
         {
@@ -45,22 +48,28 @@ namespace MinoLor.Fss.Tests
             var unreachable = new HttpRequestMessage(HttpMethod.Get, "proxy/api/NotWork");
             unreachable.Headers.Add("TargetHost", "http://127.0.0.1:9");
             Assert.Equal(HttpStatusCode.BadRequest, Api.Client.SendAsync(unreachable).Result.StatusCode);
+
+            var notListed = new HttpRequestMessage(HttpMethod.Get, "proxy/api/NotWork");
+            notListed.Headers.Add("TargetHost", "http://127.0.0.1:8091");
+            var refused = Api.Client.SendAsync(notListed).Result;
+            Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+            Assert.Contains("proxyTargetHosts", refused.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]
         public void CorsAnswersCarryAllowOriginAndPreflightIsAnswered()
         {
             var get = new HttpRequestMessage(HttpMethod.Get, "api/NotWork");
-            get.Headers.Add("Origin", "http://portal.example");
-            Assert.Equal("*", Api.Client.SendAsync(get).Result.Headers.GetValues("Access-Control-Allow-Origin").Single());
+            get.Headers.Add("Origin", Origin);
+            Assert.Equal(Origin, Api.Client.SendAsync(get).Result.Headers.GetValues("Access-Control-Allow-Origin").Single());
 
             var viaProxy = new HttpRequestMessage(HttpMethod.Get, "proxy/api/NotWork");
-            viaProxy.Headers.Add("Origin", "http://portal.example");
+            viaProxy.Headers.Add("Origin", Origin);
             viaProxy.Headers.Add("TargetHost", "http://127.0.0.1:8080");
-            Assert.Equal("*", Api.Client.SendAsync(viaProxy).Result.Headers.GetValues("Access-Control-Allow-Origin").Single());
+            Assert.Equal(Origin, Api.Client.SendAsync(viaProxy).Result.Headers.GetValues("Access-Control-Allow-Origin").Single());
 
             var preflight = new HttpRequestMessage(HttpMethod.Options, "api/NotWork/SignPeriod");
-            preflight.Headers.Add("Origin", "http://portal.example");
+            preflight.Headers.Add("Origin", Origin);
             preflight.Headers.Add("Access-Control-Request-Method", "POST");
             preflight.Headers.Add("Access-Control-Request-Headers", "content-type,x-request-id");
             var response = Api.Client.SendAsync(preflight).Result;
@@ -70,6 +79,14 @@ namespace MinoLor.Fss.Tests
 
             var plain = Api.Client.GetAsync("api/NotWork").Result;
             Assert.False(plain.Headers.Contains("Access-Control-Allow-Origin"));
+
+            var other = new HttpRequestMessage(HttpMethod.Post, "api/Crypto/DetachedSign") { Content = new StringContent("\"AQID\"", System.Text.Encoding.UTF8, "application/json") };
+            other.Headers.Add("Origin", "http://other.example");
+            Assert.False(Api.Client.SendAsync(other).Result.Headers.Contains("Access-Control-Allow-Origin"));
+            var otherPreflight = new HttpRequestMessage(HttpMethod.Options, "api/Crypto/DetachedSign");
+            otherPreflight.Headers.Add("Origin", "http://other.example");
+            otherPreflight.Headers.Add("Access-Control-Request-Method", "POST");
+            Assert.NotEqual(HttpStatusCode.OK, Api.Client.SendAsync(otherPreflight).Result.StatusCode);
         }
     }
 }

@@ -3,6 +3,7 @@ using MinoLor.Fss.Dto.BaseResult;
 using MinoLor.Fss.Dto.Models.Fss2;
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using PrParseFilelnlpuRequest = MinoLor.Fss.Core.Fss2.PrParseFilelnlpuRequest;
 using Rowset = MinoLor.Fss.Core.Fss2.Rowset;
@@ -146,7 +147,7 @@ namespace MinoLor.Fss.Core
 
                     return OperationResult<Ln>.Success(ln, lnDataOut.requestId);
                 }
-                else if (lnDataOut.info?.infoRowset[0]?.errors?.Length > 0)
+                else if (lnDataOut.info?.infoRowset?.FirstOrDefault()?.errors?.Length > 0)
                 {
                     return OperationResult<Ln>.Error(GetErrorsData(lnDataOut.info.infoRowset[0].errors), null, lnDataOut.requestId);
                 }

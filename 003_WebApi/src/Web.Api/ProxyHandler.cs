@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -12,6 +13,10 @@ namespace MinoLor.Fss.Web.Api
     public class ProxyHandler : DelegatingHandler
     {
         static HttpClient client = new HttpClient();
+
+        // Узлы (схема://узел:порт), на которые разрешено проксирование: настройка proxyTargetHosts, через запятую
+        static readonly string[] targetHosts = (ConfigurationManager.AppSettings["proxyTargetHosts"] ?? string.Empty)
+            .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(h => h.Trim().TrimEnd('/')).ToArray();
 
         protected async override Task<HttpResponseMessage>
             SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
@@ -52,7 +57,12 @@ namespace MinoLor.Fss.Web.Api
 
         Uri BuildTargetUri(HttpRequestMessage request)
         {
-            return new Uri(request.Headers.GetValues("TargetHost").FirstOrDefault() + request.RequestUri.PathAndQuery.Replace("/proxy", string.Empty));
+            var url = new Uri(request.Headers.GetValues("TargetHost").FirstOrDefault() + request.RequestUri.PathAndQuery.Replace("/proxy", string.Empty));
+            if (!targetHosts.Contains(url.GetLeftPart(UriPartial.Authority), StringComparer.OrdinalIgnoreCase))
+            {
+                throw new Exception($"Узел {url.GetLeftPart(UriPartial.Authority)} не входит в список разрешенных для проксирования (proxyTargetHosts)");
+            }
+            return url;
         }
     }
 }

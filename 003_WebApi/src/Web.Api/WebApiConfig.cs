@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Cors;
@@ -15,7 +16,7 @@ namespace MinoLor.Fss.Web.Api
         /// <param name="config"></param>
         public static void Register(HttpConfiguration config)
         {
-            EnableCorsAttribute cors = new EnableCorsAttribute("*", "*", "*");
+            EnableCorsAttribute cors = new EnableCorsAttribute(ConfigurationManager.AppSettings["corsOrigins"], "*", "*");
             config.EnableCors(cors);
 
             config.Routes.MapHttpRoute(

@@ -37,7 +37,7 @@ namespace MinoLor.Fss.Core
                 {
                     var blRes = UnsignBlock(new UnsignPart()
                     {
-                        BlockName = $"{(per.Num + 2)}",
+                        BlockName = $"{(per.Num + 2)}" + (per.IsDoc ? "" : "_vk"),
                         LnXml = strXml,
                         LnCode = per.Settings.LnCode
                     });

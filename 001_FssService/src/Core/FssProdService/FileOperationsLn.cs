@@ -26,7 +26,7 @@ namespace MinoLor.Fss.Core.FssProdService {
         [return: System.ServiceModel.MessageParameterAttribute(Name="FileOperationsLnUserGetLNListBySnilsOut")]
         MinoLor.Fss.Core.FssProdService.FileOperationsLnUser_getLNListBySnils_Out getLNListBySnils(string ogrn, string snils);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://ru/ibs/fss/ln/ws/FileOperationsLn.wsdl/getLNListBySnils", ReplyAction="http://ru/ibs/fss/ln/ws/FileOperationsLn.wsdl/FileOperationsLn/getLNListByDateRes" +
+        [System.ServiceModel.OperationContractAttribute(Action="http://ru/ibs/fss/ln/ws/FileOperationsLn.wsdl/getLNListByDate", ReplyAction="http://ru/ibs/fss/ln/ws/FileOperationsLn.wsdl/FileOperationsLn/getLNListByDateRes" +
             "ponse")]
         [System.ServiceModel.FaultContractAttribute(typeof(MinoLor.Fss.Core.FssProdService.SOAPException), Action="http://ru/ibs/fss/ln/ws/FileOperationsLn.wsdl/FileOperationsLn/getLNListByDate/Fault/" +
             "SOAPException", Name="SOAPException")]

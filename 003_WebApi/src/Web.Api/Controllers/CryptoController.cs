@@ -7,12 +7,10 @@ using MinoLor.Fss.Dto.Models.Jws;
 using System;
 using System.Text;
 using System.Web.Http;
-using System.Web.Http.Cors;
 using System.Xml;
 
 namespace MinoLor.Fss.Web.Api.Controllers
 {
-    [EnableCors(origins: "*", headers: "*", methods: "*")]
     public class CryptoController : ApiController
     {
         [HttpPost]
@@ -38,7 +36,7 @@ namespace MinoLor.Fss.Web.Api.Controllers
             {
                 byte[] msgByte = System.Convert.FromBase64String(signedData.Message);
                 byte[] bytes = System.Convert.FromBase64String(signedData.Signature);
-                SecurityTools.VerifyDetachedSignature(msgByte, bytes, signedData.IgnoreCertificate ?? true, signedData.Signer);
+                SecurityTools.VerifyDetachedSignature(msgByte, bytes, signedData.IgnoreCertificate ?? false, signedData.Signer);
                 return OperationResult<bool>.Success(true);
             }
             catch (Exception ex)
@@ -57,7 +55,7 @@ namespace MinoLor.Fss.Web.Api.Controllers
                 System.Security.Cryptography.X509Certificates.X509Certificate2 cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(System.Convert.FromBase64String(signedData.Certificate));
                 byte[] msgByte = System.Convert.FromBase64String(signedData.Message);
                 byte[] bytes = System.Convert.FromBase64String(signedData.Signature);
-                if (SecurityTools.VerifySignature(msgByte, bytes, cert, signedData.IgnoreCertificate ?? true, signedData.Signer))
+                if (SecurityTools.VerifySignature(msgByte, bytes, cert, signedData.IgnoreCertificate ?? false, signedData.Signer))
                 {
                     return OperationResult<bool>.Success(true);
                 }

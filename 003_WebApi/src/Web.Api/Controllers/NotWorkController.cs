@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Web.Http;
-using System.Web.Http.Cors;
 using System.Xml;
 using MinoLor.Fss.Core;
 using MinoLor.Fss.Core.Crypto;
@@ -15,7 +14,6 @@ namespace MinoLor.Fss.Web.Api.Controllers
     /// <summary>
     /// Контроллер Портала сервисов (не работа, а электронные документы)
     /// </summary>
-    [EnableCors(origins: "*", headers: "*", methods: "*")]
     public class NotWorkController : ApiController
     {
         /// <summary>

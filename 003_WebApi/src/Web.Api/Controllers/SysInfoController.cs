@@ -17,7 +17,7 @@ namespace MinoLor.Fss.Web.Api.Controllers
             string result = SysInfo.GetSysInfo();
             HttpResponseMessage toResponse = new HttpResponseMessage();
             toResponse.Content = new StringContent(result, Encoding.Default);
-            toResponse.Content.Headers.ContentType = new MediaTypeHeaderValue("text/html");
+            toResponse.Content.Headers.ContentType.MediaType = "text/html";
             return toResponse;
         }
     }

@@ -6,6 +6,7 @@ using MinoLor.Fss.Dto.BaseResult;
 using MinoLor.Fss.Dto.Models.Fss2;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Security;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -17,6 +18,7 @@ namespace MinoLor.Fss.Core
     {
         public static OperationResult<ResponseSendLn> SendLnToFss(RequestSendLn sendLn)
         {
+            FileOperationsLnServiceClient client = null;
             try
             {
                 MessageContext.Clear();
@@ -35,7 +37,7 @@ namespace MinoLor.Fss.Core
                 CallerContext.Settings = Crypto.SecurityTools.GetFssSettings(sendLn.Settings);
                 CallerContext.IsDesktop = sendLn.Settings.IsDesktop;
 
-                var client = GetClient(CallerContext.Settings.Url);
+                client = GetClient(CallerContext.Settings.Url);
 
                 var responseData = client.PrParseFilelnlpu(requestData);
                 client.Close();
@@ -48,7 +50,7 @@ namespace MinoLor.Fss.Core
 
                 if (responseData.status != 1)
                 {
-                    if (responseData.info?.infoRowset[0]?.errors?.Length > 0)
+                    if (responseData.info?.infoRowset?.FirstOrDefault()?.errors?.Length > 0)
                     {
                         return OperationResult<ResponseSendLn>.Error(ResultResponse.GetErrorsData(responseData.info.infoRowset[0].errors), result, responseData.requestId);
                     }
@@ -64,6 +66,7 @@ namespace MinoLor.Fss.Core
             }
             catch (Exception e)
             {
+                client?.Abort();
 
                 var result = new ResponseSendLn
                 {
@@ -79,12 +82,13 @@ namespace MinoLor.Fss.Core
 
         public static OperationResult<Ln> GetLnData(RequestGetLn getData)
         {
+            FileOperationsLnServiceClient client = null;
             try
             {
                 MessageContext.Clear();
                 CallerContext.Settings = Crypto.SecurityTools.GetFssSettings(getData.Settings);
                 CallerContext.IsDesktop = getData.Settings.IsDesktop;
-                var client = GetClient(CallerContext.Settings.Url);
+                client = GetClient(CallerContext.Settings.Url);
 
                 var requestData = new GetLNDataRequest
                 {
@@ -115,6 +119,7 @@ namespace MinoLor.Fss.Core
             }
             catch (Exception e)
             {
+                client?.Abort();
                 var result = new Ln
                 {
                     ResponseXml = MessageContext.ResponseXml,
@@ -129,11 +134,12 @@ namespace MinoLor.Fss.Core
 
         public static OperationResult<string[]> GetNewLnNumRange(RequestGetNewLnNumRange numRange)
         {
+            FileOperationsLnServiceClient client = null;
             try
             {
                 CallerContext.Settings = Crypto.SecurityTools.GetFssSettings(numRange.Settings);
                 CallerContext.IsDesktop = numRange.Settings.IsDesktop;
-                var client = GetClient(CallerContext.Settings.Url);
+                client = GetClient(CallerContext.Settings.Url);
                 var requestData = new GetNewLNNumRangeRequest
                 {
                     cntLnNumbers = numRange.CntNumbers,
@@ -148,7 +154,7 @@ namespace MinoLor.Fss.Core
                 }
                 else
                 {
-                    if (result.info?.infoRowset[0]?.errors?.Length > 0)
+                    if (result.info?.infoRowset?.FirstOrDefault()?.errors?.Length > 0)
                     {
                         return OperationResult<string[]>.Error(ResultResponse.GetErrorsData(result.info.infoRowset[0].errors), null, result.requestId);
                     }
@@ -157,6 +163,7 @@ namespace MinoLor.Fss.Core
             }
             catch (Exception e)
             {
+                client?.Abort();
                 CallerContext.ClearCallerContext();
                 return OperationResult<string[]>.Error(e, null);
             }
@@ -164,11 +171,12 @@ namespace MinoLor.Fss.Core
 
         public static OperationResult<string> DisableLn(RequestDisableLn disable)
         {
+            FileOperationsLnServiceClient client = null;
             try
             {
                 CallerContext.Settings = Crypto.SecurityTools.GetFssSettings(disable.Settings);
                 CallerContext.IsDesktop = disable.Settings.IsDesktop;
-                var client = GetClient(CallerContext.Settings.Url);
+                client = GetClient(CallerContext.Settings.Url);
 
                 var requestData = new DisableLnRequest
                 {
@@ -187,7 +195,7 @@ namespace MinoLor.Fss.Core
                 }
                 else
                 {
-                    if (result.info?.infoRowset[0]?.errors?.Length > 0)
+                    if (result.info?.infoRowset?.FirstOrDefault()?.errors?.Length > 0)
                     {
                         return OperationResult<string>.Error(ResultResponse.GetErrorsData(result.info.infoRowset[0].errors), null, result.requestId);
                     }
@@ -196,6 +204,7 @@ namespace MinoLor.Fss.Core
             }
             catch (Exception e)
             {
+                client?.Abort();
                 CallerContext.ClearCallerContext();
                 return OperationResult<string>.Error(e, null);
             }
@@ -220,13 +229,14 @@ namespace MinoLor.Fss.Core
 
         public static async Task<OperationResult<IEnumerable<ShortLn>>> GetLNListBySnilsAsync(RequestGetLNListBySnils get)
         {
+            FileOperationsLnServiceClient client = null;
             try
             {
                 return await Task.Run(async () =>
                 {
                     CallerContext.Settings = Crypto.SecurityTools.GetFssSettings(get.Settings);
                     CallerContext.IsDesktop = get.Settings.IsDesktop;
-                    var client = GetClient(CallerContext.Settings.Url);
+                    client = GetClient(CallerContext.Settings.Url);
 
                     var request = new GetLNListBySnilsRequest
                     {
@@ -243,7 +253,7 @@ namespace MinoLor.Fss.Core
                     }
                     else
                     {
-                        if (resp.info?.infoRowset[0]?.errors?.Length > 0)
+                        if (resp.info?.infoRowset?.FirstOrDefault()?.errors?.Length > 0)
                         {
                             return OperationResult<IEnumerable<ShortLn>>.Error(ResultResponse.GetErrorsData(resp.info.infoRowset[0].errors), null, resp.requestId);
                         }
@@ -254,6 +264,7 @@ namespace MinoLor.Fss.Core
             }
             catch (Exception e)
             {
+                client?.Abort();
                 CallerContext.ClearCallerContext();
                 return OperationResult<IEnumerable<ShortLn>>.Error(e, null);
             }

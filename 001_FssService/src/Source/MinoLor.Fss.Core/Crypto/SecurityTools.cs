@@ -349,11 +349,8 @@ namespace MinoLor.Fss.Core.Crypto
 
 				signedXml.SigningKey = GetAlgoritmWithPass(certificate, attr);
 
-				if (string.IsNullOrEmpty(attr.CertPass))
-				{
-					// Вычисление подписи (пароль сертификата не требуется)
-					signedXml.ComputeSignature();
-				}
+				// Вычисление подписи (пароль сертификата, если задан, передан ключу в GetAlgoritmWithPass)
+				signedXml.ComputeSignature();
 
 				XmlElement xmlFirma = signedXml.GetXml();
 
@@ -850,7 +847,10 @@ namespace MinoLor.Fss.Core.Crypto
 
 				var signer = new CmsSigner(cert) { IncludeOption = X509IncludeOption.EndCertOnly };
 
-				Task.Run(() => signedCms.ComputeSignature(signer)).Wait(TimeSpan.FromSeconds(5));
+				if (!Task.Run(() => signedCms.ComputeSignature(signer)).Wait(TimeSpan.FromSeconds(5)))
+				{
+					throw new Exception("Превышено время ожидания вычисления подписи");
+				}
 
 				return OperationResult<byte[]>.Success(signedCms.Encode());
 			}
