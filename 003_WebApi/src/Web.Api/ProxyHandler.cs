@@ -58,9 +58,10 @@ namespace MinoLor.Fss.Web.Api
         Uri BuildTargetUri(HttpRequestMessage request)
         {
             var url = new Uri(request.Headers.GetValues("TargetHost").FirstOrDefault() + request.RequestUri.PathAndQuery.Replace("/proxy", string.Empty));
-            if (!targetHosts.Contains(url.GetLeftPart(UriPartial.Authority), StringComparer.OrdinalIgnoreCase))
+            var host = url.GetLeftPart(UriPartial.Authority);
+            if (!targetHosts.Contains(host, StringComparer.OrdinalIgnoreCase))
             {
-                throw new Exception($"Узел {url.GetLeftPart(UriPartial.Authority)} не входит в список разрешенных для проксирования (proxyTargetHosts)");
+                throw new Exception($"Узел {host} не входит в список разрешенных для проксирования (proxyTargetHosts)");
             }
             return url;
         }

@@ -1,6 +1,5 @@
 using MinoLor.Fss.Core.Tools;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using System.Web.Http;
 using System.Web.Http.Cors;
