@@ -24,7 +24,7 @@ namespace MinoLor.Fss.Dto.BaseResult {
 
 
         public new static OperationResult<T> Error(Exception e, T data = default(T)) {
-            return Error($"Ошибка сервиса взаимодействия: {e.Message}");
+            return Error($"Ошибка сервиса взаимодействия: {e.Message}", data);
         }
 
         public new static OperationResult<T> Error(Error[] errors,
