@@ -2,11 +2,9 @@ using MinoLor.Fss.Core.Tools;
 using System.Net.Http;
 using System.Text;
 using System.Web.Http;
-using System.Web.Http.Cors;
 
 namespace MinoLor.Fss.Web.Api.Controllers
 {
-    [EnableCors(origins: "*", headers: "*", methods: "*")]
     public class SysInfoController : ApiController
     {
         [HttpGet]
