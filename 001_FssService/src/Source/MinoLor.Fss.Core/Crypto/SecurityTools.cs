@@ -159,12 +159,12 @@ namespace MinoLor.Fss.Core.Crypto
 
 				if (fxmlsignSmev != null)
 				{
-					if (string.IsNullOrEmpty(fxmlsignSmev.Attributes.ParentSignBlockNodeName.Trim()))
+					if (string.IsNullOrEmpty(fxmlsignSmev.Attributes.ParentSignBlockNodeName?.Trim()))
 					{
 						throw new Exception("Не указан атрибут ParentSignBlockNodeName");
 					}
 
-					if (string.IsNullOrEmpty(fxmlsignSmev.Attributes.SignBlockNodeName.Trim()))
+					if (string.IsNullOrEmpty(fxmlsignSmev.Attributes.SignBlockNodeName?.Trim()))
 					{
 						throw new Exception("Не указан атрибут SignBlockNodeName");
 					}
