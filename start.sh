@@ -18,7 +18,7 @@ bash stubs/certs/install.sh
 mkdir -p $run
 mono stubs/FssService/bin/FssService.exe > $run/fss.log 2>&1 &
 echo $! > $run/fss.pid
-fastcgi-mono-server4 /applications=/:"$PWD/003_WebApi/src/Web.Api" /socket=tcp:127.0.0.1:9000 > $run/fastcgi.log 2>&1 &
+fastcgi-mono-server4 /applications=/:"$PWD/src/MinoLor.Fss.Web.Api" /socket=tcp:127.0.0.1:9000 > $run/fastcgi.log 2>&1 &
 echo $! > $run/fastcgi.pid
 nginx -p "$PWD/host/" -c "$PWD/host/nginx.conf"
 
