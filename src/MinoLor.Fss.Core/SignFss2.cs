@@ -394,13 +394,13 @@ namespace MinoLor.Fss.Core
         /// <summary>
         /// Проверка, есть ли блок результата в ЛН
         /// </summary>
-        /// <param name="bm">Данные по ЛН</param>
-        public static bool CheckSignedBlock(SignLnResult bm)
+        /// <param name="res">Данные по ЛН</param>
+        public static bool CheckSignedBlock(SignLnResult res)
         {
-            if (!string.IsNullOrEmpty(bm.Settings.LnXml))
+            if (!string.IsNullOrEmpty(res.Settings.LnXml))
             {
-                var blockName = bm.Settings.LnCode + "_2_doc";
-                return IsBlockSigned(bm.Settings.LnXml, blockName);
+                var blockName = res.Settings.LnCode + "_2_doc";
+                return IsBlockSigned(res.Settings.LnXml, blockName);
             }
             return false;
         }
@@ -422,13 +422,13 @@ namespace MinoLor.Fss.Core
         /// <summary>
         /// Проверка, есть ли блок режима ограничения посещения БЛ, в том числе приема на дому в ЛН
         /// </summary>
-        /// <param name="res">Данные по ЛН</param>
-        public static bool CheckSignedBlock(SignHospitalBreach res)
+        /// <param name="signHospitalBreach">Данные по ЛН</param>
+        public static bool CheckSignedBlock(SignHospitalBreach signHospitalBreach)
         {
-            if (!string.IsNullOrEmpty(res.Settings.LnXml))
+            if (!string.IsNullOrEmpty(signHospitalBreach.Settings.LnXml))
             {
-                var blockName = res.Settings.LnCode + "_1_doc";
-                return IsBlockSigned(res.Settings.LnXml, blockName);
+                var blockName = signHospitalBreach.Settings.LnCode + "_1_doc";
+                return IsBlockSigned(signHospitalBreach.Settings.LnXml, blockName);
             }
             return false;
         }
@@ -547,9 +547,7 @@ namespace MinoLor.Fss.Core
                         }
                         else if (xactor3 == null || xbody3 == null)
                         {
-                            {
-                                return OperationResult<string>.Error("Попытка снять неверно сформированную/несуществующую подпись \"Xml ЭЛН\" ");
-                            }
+                            return OperationResult<string>.Error("Попытка снять неверно сформированную/несуществующую подпись \"Xml ЭЛН\" ");
                         }
                         else
                         {

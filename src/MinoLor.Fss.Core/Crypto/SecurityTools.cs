@@ -155,7 +155,7 @@ namespace MinoLor.Fss.Core.Crypto
 					throw new Exception("Ошибка при построении Xml: не заданы аттрибуты подписи");
 				}
 
-				FormedXmlSign<SignSmevAttributes> fxmlsignSmev = fxs as MinoLor.Fss.Dto.Models.FormedXmlSign<SignSmevAttributes>;
+				FormedXmlSign<SignSmevAttributes> fxmlsignSmev = fxs as FormedXmlSign<SignSmevAttributes>;
 
 				if (fxmlsignSmev != null)
 				{
@@ -352,7 +352,7 @@ namespace MinoLor.Fss.Core.Crypto
 				// Вычисление подписи (пароль сертификата, если задан, передан ключу в GetAlgoritmWithPass)
 				signedXml.ComputeSignature();
 
-				XmlElement xmlFirma = signedXml.GetXml();
+				XmlElement signatureElement = signedXml.GetXml();
 
 				SignSmevAttributes smevSignAttributes = attr as SignSmevAttributes;
 
@@ -382,7 +382,7 @@ namespace MinoLor.Fss.Core.Crypto
 					}
 					var signBlockNode = doc.CreateElement(element.Prefix, smevSignAttributes.SignBlockNodeName, element.NamespaceURI);
 					element.AppendChild(signBlockNode);
-					signBlockNode.AppendChild(xmlFirma);
+					signBlockNode.AppendChild(signatureElement);
 				}
 				else
 				{
@@ -391,7 +391,7 @@ namespace MinoLor.Fss.Core.Crypto
 					if (signAttributes != null)
 					{
 						// Добавить элемент Security с информацией о подписи в документ (стандарт по ФСС)
-						SetSecurityTag(doc, signAttributes.Actor, certificate, xmlFirma);
+						SetSecurityTag(doc, signAttributes.Actor, certificate, signatureElement);
 					}
 				}
 			}
@@ -420,45 +420,45 @@ namespace MinoLor.Fss.Core.Crypto
 					throw new Exception("Не удалось получить закрытый ключ сертификата");
 				}
 
-				bool inFlag = !string.IsNullOrEmpty(attr.CertPass);
+				bool hasPassword = !string.IsNullOrEmpty(attr.CertPass);
 
 				// Если задан пароль или используется Personal-хранилище
-				if (inFlag || !attr.IsSysStore)
+				if (hasPassword || !attr.IsSysStore)
 				{
 					privateKeyInfo.Flags = CspProviderFlags.NoPrompt;
 				}
 
-				GostAsymmetricAlgorithm algorith = null;
+				GostAsymmetricAlgorithm algorithm = null;
 
 				// Создаем алгоритм
 				if (asymmetricAlgorithm is Gost_R3410_2001_AsymmetricAlgorithm)
 				{
-					algorith = new Gost_R3410_2001_AsymmetricAlgorithm(privateKeyInfo);
+					algorithm = new Gost_R3410_2001_AsymmetricAlgorithm(privateKeyInfo);
 				}
 				else if (asymmetricAlgorithm is Gost_R3410_2012_256_AsymmetricAlgorithm)
 				{
-					algorith = new Gost_R3410_2012_256_AsymmetricAlgorithm(privateKeyInfo);
+					algorithm = new Gost_R3410_2012_256_AsymmetricAlgorithm(privateKeyInfo);
 				}
 				else if (asymmetricAlgorithm is Gost_R3410_2012_512_AsymmetricAlgorithm)
 				{
-					algorith = new Gost_R3410_2012_512_AsymmetricAlgorithm(privateKeyInfo);
+					algorithm = new Gost_R3410_2012_512_AsymmetricAlgorithm(privateKeyInfo);
 				}
 				else
 				{
 					throw new Exception("Неподдерживаемый алгоритм подписи: " + asymmetricAlgorithm.SignatureAlgorithm);
 				}
 
-				if (inFlag)
+				if (hasPassword)
 				{
 					SecureString secureString = new SecureString();
 					Array.ForEach(attr.CertPass.ToArray(), (ch => secureString.AppendChar(ch)));
 
-					algorith.GetType().GetMethods()
+					algorithm.GetType().GetMethods()
 						.FirstOrDefault(t => t.Name == "SetContainerPassword")
-						.Invoke(algorith, new Object[] { secureString });
+						.Invoke(algorithm, new Object[] { secureString });
 				}
 
-				return algorith;
+				return algorithm;
 			}
 			catch (Exception exc)
 			{
@@ -577,10 +577,10 @@ namespace MinoLor.Fss.Core.Crypto
 		/// <summary>
 		/// Функция шифрует подписанный xml-документ для заданного регламента
 		/// </summary>
-		/// <param name="dwn"> Подписанный xml-документ для шифрования </param>
+		/// <param name="document"> Подписанный xml-документ для шифрования </param>
 		/// <param name="certEncryptNum">Номер сертификата для шифрования</param>
 		/// <returns> Зашифрованный xml-документ </returns>
-		public static XmlDocument EncryptXmlFile(XmlDocument dwn, string certEncryptNum = "")
+		public static XmlDocument EncryptXmlFile(XmlDocument document, string certEncryptNum = "")
 		{
 			try
 			{
@@ -599,33 +599,33 @@ namespace MinoLor.Fss.Core.Crypto
 					throw new Exception(@"Не найден сертификат шифрования");
 				}
 
-				string dwnString = @"<SOAP-ENV:Envelope xmlns:SOAP-ENV=""http://schemas.xmlsoap.org/soap/envelope/""><SOAP-ENV:Header></SOAP-ENV:Header><SOAP-ENV:Body>"
-					+ dwn.InnerXml + @"</SOAP-ENV:Body></SOAP-ENV:Envelope>";
+				string soapString = @"<SOAP-ENV:Envelope xmlns:SOAP-ENV=""http://schemas.xmlsoap.org/soap/envelope/""><SOAP-ENV:Header></SOAP-ENV:Header><SOAP-ENV:Body>"
+					+ document.InnerXml + @"</SOAP-ENV:Body></SOAP-ENV:Envelope>";
 
-				XmlDocument dwn1 = new XmlDocument();
-				dwn1.LoadXml(dwnString);
+				XmlDocument soapdoc = new XmlDocument();
+				soapdoc.LoadXml(soapString);
 
-				XmlElement envelope = dwn1.GetElementsByTagName("soapenv:Envelope")[0] as XmlElement;
+				XmlElement envelope = soapdoc.GetElementsByTagName("soapenv:Envelope")[0] as XmlElement;
 
 				if (envelope == null)
 				{
-					envelope = dwn1.GetElementsByTagName("s:Envelope")[0] as XmlElement;
+					envelope = soapdoc.GetElementsByTagName("s:Envelope")[0] as XmlElement;
 				}
 
 				if (envelope != null)
 				{
-					var encrydoc = new GostEncryptedXml().Encrypt(envelope, encryptCertificate);
+					var encryptedData = new GostEncryptedXml().Encrypt(envelope, encryptCertificate);
 
-					GostEncryptedXml.ReplaceElement(envelope, encrydoc, false);
+					GostEncryptedXml.ReplaceElement(envelope, encryptedData, false);
 
-					dwn1.LoadXml(dwn1.InnerXml.Replace("gost2012-256", "gost2001"));
+					soapdoc.LoadXml(soapdoc.InnerXml.Replace("gost2012-256", "gost2001"));
 				}
 				else
 				{
 					throw new Exception(@"Не найден элемент s:Envelope");
 				}
 
-				return dwn1;
+				return soapdoc;
 			}
 			catch (Exception e)
 			{
@@ -732,9 +732,9 @@ namespace MinoLor.Fss.Core.Crypto
 						xEnvelope = (XmlElement)xEnvelopeNodes[0];
 					}
 
-					var encrydoc = new GostEncryptedXml().Encrypt(xEnvelope, encryptCertificate);
+					var encryptedData = new GostEncryptedXml().Encrypt(xEnvelope, encryptCertificate);
 
-					GostEncryptedXml.ReplaceElement(xEnvelope, encrydoc, false);
+					GostEncryptedXml.ReplaceElement(xEnvelope, encryptedData, false);
 
 					soapdoc.LoadXml(soapdoc.InnerXml.Replace("gost2012-256", "gost2001"));
 				}
@@ -967,11 +967,7 @@ namespace MinoLor.Fss.Core.Crypto
 				asymAlgoritm = new Gost_R3410_2012_512_AsymmetricAlgorithm(privateKeyInfo);
 			}
 
-			byte[] result;
-
-			result = asymAlgoritm.CreateSignature(hash);
-
-			return result;
+			return asymAlgoritm.CreateSignature(hash);
 		}
 
 		/// <summary>
