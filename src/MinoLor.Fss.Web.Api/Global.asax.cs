@@ -9,7 +9,7 @@ namespace MinoLor.Fss.Web.Api
     public class WebApiApplication : HttpApplication
     {
         /// <summary>
-        /// Метод для nстарта веб-сервиса
+        /// Метод для старта веб-сервиса
         /// </summary>
         protected void Application_Start()
         {

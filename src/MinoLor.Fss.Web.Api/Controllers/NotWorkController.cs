@@ -23,8 +23,7 @@ namespace MinoLor.Fss.Web.Api.Controllers
         [HttpGet]
         public OperationResult<string> Get()
         {
-            var result = OperationResult<string>.Success("Тестовый метод\nWork");
-            return result;
+            return OperationResult<string>.Success("Тестовый метод\nWork");
         }
 
         [HttpPost]
@@ -114,8 +113,7 @@ namespace MinoLor.Fss.Web.Api.Controllers
         [ActionName("GetLNListBySnils")]
         public async Task<OperationResult<System.Collections.Generic.IEnumerable<ShortLn>>> GetLNListBySnilsAsync([FromBody] RequestGetLNListBySnils get)
         {
-            var res = await WcfFss.GetLNListBySnilsAsync(get);
-            return res;
+            return await WcfFss.GetLNListBySnilsAsync(get);
         }
 
         [HttpPost]
