@@ -391,14 +391,14 @@ namespace MinoLor.Fss.Core
                     doi.LnXml = SignFss2.CreateStartXml(settings: signSettings);
                 }
 
-                System.Xml.XmlDocument xmlDocumentFtm = new System.Xml.XmlDocument
+                System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument
                 {
                     PreserveWhitespace = true
                 };
 
-                xmlDocumentFtm.LoadXml(doi.LnXml);
-                xmlDocumentFtm.GetElementsByTagName("row")[0].InnerXml += ConvertLnToXml(doi: doi);
-                return xmlDocumentFtm;
+                xmlDocument.LoadXml(doi.LnXml);
+                xmlDocument.GetElementsByTagName("row")[0].InnerXml += ConvertLnToXml(doi: doi);
+                return xmlDocument;
             }
             catch (Exception e)
             {
